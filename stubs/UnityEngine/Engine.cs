@@ -86,13 +86,17 @@ namespace UnityEngine {
 					Send(behaviour, message);
 		}
 
-		// Calls a message by name, public or private, as Unity does; a component without it is skipped.
+		// Calls a message by name, public or private, as Unity does; a component without it is skipped,
+		// and an exception that a script throws is logged and the game goes on.
 		internal static void Send(Component target, string message, params object[] args) {
 			var key = (target.GetType(), message);
 			if (!methods.TryGetValue(key, out var method))
 				methods[key] = method = key.Item1.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (method != null)
-				method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Length == 0 ? null : args, null);
+			try {
+				method?.Invoke(target, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Length == 0 ? null : args, null);
+			} catch (Exception e) {
+				Debug.Log(e);
+			}
 		}
 
 		internal static void Run(MonoBehaviour owner, IEnumerator body) {
