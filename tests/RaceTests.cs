@@ -187,9 +187,12 @@ public class RaceTests : Game {
 		for (int life = 3; life > 0; life--)
 			Crash();
 		Play("frames 125");
+		int score = gameControl.playerScore;
 		Assert.Equal(0, Time.timeScale);
 		Assert.Contains("button: Restart", Drawn());
+		Assert.Contains("label: High Score: " + score + "\n", Drawn());
 		Play("click Restart", "frames 1");
+		Assert.Equal(score, PlayerPrefs.GetInt("HighScore"));
 		Assert.Equal(1, Time.timeScale);
 		Assert.Equal(3, gameControl.playerLife);
 		Assert.Equal(0, gameControl.playerScore);
@@ -247,6 +250,17 @@ public class RaceTests : Game {
 		Play("frames 125", "click Select Car", "frames 3", "finger Began 400 640", "frames 2", "finger off", "frames 1");
 		Assert.Equal(3, gameControl.playerLife);
 		Assert.Equal(1, Time.timeScale);
+	}
+
+	[Fact]
+	public void CreditsOpenFromTheMenuAndBackReturns() {
+		Play("click Credits", "frames 2");
+		string page = Drawn();
+		Assert.Contains("label: Programming by Jordan Reed.", page);
+		Assert.Contains("label: [credit icon 1]", page);
+		Assert.DoesNotContain("High Score", page);
+		Play("click Back", "frames 2");
+		Assert.Contains("button: Play", Drawn());
 	}
 
 	[Fact]

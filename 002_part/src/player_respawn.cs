@@ -38,8 +38,9 @@ public class player_respawn : MonoBehaviour
 			player_collision.enemyHit = false;
 			if (gameControl.playerScore > gameControl.highScore)
             {
-				// The high score is updated only in memory here and is not written to PlayerPrefs.
+				// The new high score is kept in memory and saved to PlayerPrefs.
 				gameControl.highScore = gameControl.playerScore;
+				PlayerPrefs.SetInt("HighScore", gameControl.playerScore);
                 car_control.carSpeedGlobal = 1;
             }
 		}

@@ -250,6 +250,10 @@ public class restartMenu : MonoBehaviour
 			if (gameControl.playerScore > gameControl.highScore)
 				PlayerPrefs.SetInt("HighScore", gameControl.playerScore);
 		}
+
+		GUILayout.Space(Screen.height * 0.02f);
+		if (GUILayout.Button("     Credits", guiSkin[0].customStyles[2], GUILayout.Width(660), GUILayout.Height(165)))
+			currentPage = Page.Credits;
 		EndPage();
 	}
 
