@@ -162,14 +162,15 @@ public class RaceTests : Game {
 
 	[Fact]
 	public void TheCarIsSeeThroughAndSafeWhileInvincibleAndSlowHitsDoNoHarm() {
-		Play("click Play", "frames 240");
+		Play("seed 1", "click Play", "frames 240");
 		var car = Find("car0");
 		var look = Get<car_control>(car).carMaterial;
 		Assert.Same(look[0], car.renderer.sharedMaterial);
 		Assert.Equal(0.3f, look[0].color.a);
-		Play("collide car Enemy 40", "frames 1");
+		int traffic = Engine.Live().Count(o => o.tag == "Enemy");
+		Play("collide car Enemy 40");
 		Assert.False(player_collision.enemyHit);
-		Assert.Null(Find("Enemy"));
+		Assert.Equal(traffic - 1, Engine.Live().Count(o => o.tag == "Enemy"));
 		Play("trigger car Invisible", "frames 240");
 		Assert.Same(look[0], car.renderer.sharedMaterial);
 		Play("collide car Enemy 40", "frames 70");
