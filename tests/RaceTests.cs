@@ -12,9 +12,10 @@ using Xunit;
 
 // Jobs 4 to 16: the race in level32.
 public class RaceTests : Game {
+	// The clips that the scene command lists as playing.
 	static List<string> Playing() {
-		return Engine.Live().SelectMany(o => o.transform.GetComponents(typeof(AudioSource))).Cast<AudioSource>()
-			.Where(source => source.isPlaying).Select(source => source.clip.name).ToList();
+		string playing = Play("scene").Split('\n').First(line => line.StartsWith("playing:"));
+		return playing.Substring("playing:".Length).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).ToList();
 	}
 
 	[Fact]
