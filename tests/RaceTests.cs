@@ -300,7 +300,7 @@ public class RaceTests : Game {
 		proxy.Start();
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)proxy.LocalEndpoint).Port);
 		var answers = Task.Run(() => {
-			foreach (string status in new[] { "502 Bad Gateway", "200 OK" }) {
+			foreach (string status in new[] { "502 Bad Gateway", "200 OK", "200 OK" }) {
 				using var client = proxy.AcceptTcpClient();
 				var stream = client.GetStream();
 				stream.Read(new byte[4096]);
@@ -310,8 +310,8 @@ public class RaceTests : Game {
 		var log = new StringWriter();
 		Console.SetOut(log);
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		string Until(string text) {
-			for (int i = 0; i < 1000 && !log.ToString().Contains(text); i++) {
+		string Until(string text, int times = 1) {
+			for (int i = 0; i < 1000 && log.ToString().Split(text).Length <= times; i++) {
 				Play("frames 5");
 				Thread.Sleep(1);
 			}
@@ -319,8 +319,9 @@ public class RaceTests : Game {
 		}
 		try {
 			Play("click Play");
-			Assert.DoesNotContain("AndroidJavaObject", Until("Execution Ended"));
+			Assert.DoesNotContain("AndroidJavaObject", Until("Execution Ended", 2));
 			Assert.Contains("AndroidJavaObject com.example.admob.admob", Until("AndroidJavaObject"));
+			Assert.Single(Until("Execution Ended", 4).Split("AndroidJavaObject").Skip(1));
 		} finally {
 			Application.internetReachability = NetworkReachability.NotReachable;
 			Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });

@@ -33,7 +33,9 @@ public class AdMobController : MonoBehaviour {
 			}
 			else {
 				s_Controller = this;
-				jo = new AndroidJavaObject("com.example.admob.admob");
+				// The plugin object is created once while the requests keep succeeding.
+				if(!adCalled)
+					jo = new AndroidJavaObject("com.example.admob.admob");
 				adCalled = true;
 			}
 		}
