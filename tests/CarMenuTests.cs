@@ -57,8 +57,8 @@ public class CarMenuTests : Game {
 	}
 
 	[Fact]
-	public void TheQuitDialogIgnoresTheButtonsBehindIt() {
-		Play("key Escape", "frames 1", "click right", "frames 1", "click Back", "frames 1");
+	public void TheQuitDialogIgnoresTheButtonsAndTheCarBehindIt() {
+		Play("key Escape", "frames 1", "click right", "frames 1", "click Back", "finger Began 400 640", "frames 1");
 		Assert.Equal(0, car_selection.carSelectionTrigger);
 		Assert.Equal(1, Application.loadedLevel);
 	}

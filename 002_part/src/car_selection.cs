@@ -58,8 +58,9 @@ public class car_selection : MonoBehaviour {
 		if (slide)
 			NextCar();
 
-		if (Input.touchCount > 0) {
-		    // A touch hitting any collider within 100 units selects the car currently shown.
+		if (Input.touchCount > 0 && Time.timeScale == 1) {
+		    // A touch hitting any collider within 100 units selects the car currently shown. Touches
+		    // are ignored while timeScale is 0, that is, while the quit dialog is open.
 		    if (Input.GetTouch(0).phase == TouchPhase.Began || Input.GetTouch(0).phase == TouchPhase.Moved) {
 		        RaycastHit hit = new RaycastHit();
 				Vector3 currentPos = Input.GetTouch(0).position;
