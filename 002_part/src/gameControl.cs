@@ -27,6 +27,7 @@ public class gameControl : MonoBehaviour
     AudioSource runCarSource;
     public AudioClip[] bgMusic;
     AudioSource bgSource;
+    bool bgPaused;
     bool highScoreApplause = false;
     AudioSource applauseSource;
     public AudioClip applauseSound;
@@ -84,12 +85,17 @@ public class gameControl : MonoBehaviour
 
         if (!bgSource.isPlaying && Time.timeScale == 1)
         {
-            // A new random track is picked each time the previous one finishes.
-            bgSource.clip = bgMusic[Random.Range(0, bgMusic.Length)];
+            // A new random track is picked each time the previous one finishes; a paused one resumes.
+            if (!bgPaused)
+                bgSource.clip = bgMusic[Random.Range(0, bgMusic.Length)];
             bgSource.Play();
+            bgPaused = false;
         }
         else if (Time.timeScale != 1)
+        {
             bgSource.Pause();
+            bgPaused = true;
+        }
 
 		initZ = Camera.main.transform.position.z;
 		envRespawn (initZ);
