@@ -321,7 +321,7 @@ public class RaceTests : Game {
 			Play("click Play");
 			Assert.DoesNotContain("AndroidJavaObject", Until("Execution Ended", 2));
 			Assert.Contains("AndroidJavaObject com.example.admob.admob", Until("AndroidJavaObject"));
-			Assert.Single(Until("Execution Ended", 4).Split("AndroidJavaObject").Skip(1));
+			Assert.Equal(1, Until("Execution Ended", 4).Split("AndroidJavaObject").Length - 1);
 		} finally {
 			Application.internetReachability = NetworkReachability.NotReachable;
 			Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
