@@ -47,7 +47,6 @@ public class car_control : MonoBehaviour {
 	}
 	
 	public virtual void Start () {
-		bool ifCar = true;
 		// Static and reset on every spawn. It starts the invincibility window of invinceDelay
 		// seconds.
 		spawnTime = Time.time;
@@ -59,7 +58,7 @@ public class car_control : MonoBehaviour {
 		
 		initDist = (int)transform.position.z;
 		
-		if(persistentScript.ifCarMenu == ifCar)//if car menu
+		if(persistentScript.ifCarMenu)//if car menu
 			player_collision.enemyHit = false;
 		
 		//Audio

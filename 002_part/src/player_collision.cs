@@ -147,13 +147,12 @@ public class player_collision : MonoBehaviour
     /// </summary>
     IEnumerator Explode()
     {
-        Component[] col = null;
-        col = GetComponentsInChildren(typeof(CapsuleCollider));
+        Component[] col = GetComponentsInChildren(typeof(CapsuleCollider));
         for (int i = 0; i < col.Length; i++)
         {
-            ((CapsuleCollider)(col[i])).collider.material.dynamicFriction = 1;
-            ((CapsuleCollider)(col[i])).collider.material.staticFriction = 1;
-            ((CapsuleCollider)(col[i])).collider.material.bounciness = 1;
+            col[i].collider.material.dynamicFriction = 1;
+            col[i].collider.material.staticFriction = 1;
+            col[i].collider.material.bounciness = 1;
         }
         collider.material.dynamicFriction = 1;
         collider.material.staticFriction = 1;

@@ -124,8 +124,6 @@ public class restartMenu : MonoBehaviour
 
 	public virtual void OnGUI ()
 	{
-		bool  one = true;
-
 		// Example: a 400x640 screen gives a scale of 0.5 on both axes, so every hard-coded rect
 		// keeps its place.
 		guiScale.x = Screen.width / originalWidth ;
@@ -165,7 +163,7 @@ public class restartMenu : MonoBehaviour
 		if (!IsGamePaused()) {
 			// Both sound checks run in one pass, so the button shown reflects AudioListener.pause
 			// as it stands when each check is reached.
-			if (AudioListener.pause == one) {
+			if (AudioListener.pause) {
 				GUI.skin = guiSkin[3];
 				if (GUI.Button(new Rect(695, 1060, 100, 100), GUIContent.none)) {
 					soundOnOff = false;
