@@ -111,7 +111,6 @@ public class car_selection : MonoBehaviour {
 		
 		if(showQuitWindow) {
 			GUI.skin = quitSkin;
-			// The window id 1 must match FocusWindow(1) in QuitWindow.
 			windowRect = GUI.Window(1, windowRect, QuitWindow, string.Empty);
 		}
 	}
@@ -127,7 +126,7 @@ public class car_selection : MonoBehaviour {
 		if(GUI.Button(new Rect(450, 160, 300, 100), "Quit", quitSkin.customStyles[1]))
 			Application.Quit();
 		
-		GUI.FocusWindow(1);
+		GUI.FocusWindow(wId);
 	}
 	
 	public virtual void Main () {

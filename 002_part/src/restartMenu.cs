@@ -151,8 +151,8 @@ public class restartMenu : MonoBehaviour
 			}
 			if (currentPage != Page.Credits) {
 				//Score
-				GUI.Label(new Rect(10, 930, 800-10, 40), "High Score: " + PlayerPrefs.GetInt("HighScore").ToString());
-				GUI.Label(new Rect(10, 1000, 800-10, 40), "Your Score: " + gameControl.playerScore.ToString());
+				GUI.Label(new Rect(10, 930, originalWidth - 10, 40), "High Score: " + PlayerPrefs.GetInt("HighScore").ToString());
+				GUI.Label(new Rect(10, 1000, originalWidth - 10, 40), "Your Score: " + gameControl.playerScore.ToString());
 			}
 		}
 		if (showPauseButton) {
@@ -179,7 +179,7 @@ public class restartMenu : MonoBehaviour
 			}
 		}
 		GUI.skin = guiSkin[5];
-		GUI.Label(new Rect(10, 10, 800 -10, 70), gameControl.playerScore.ToString(), guiSkin[0].customStyles[3]);
+		GUI.Label(new Rect(10, 10, originalWidth - 10, 70), gameControl.playerScore.ToString(), guiSkin[0].customStyles[3]);
 
 		if (showQuitWindow) {
 			GUI.skin = guiSkin[6];
@@ -205,7 +205,7 @@ public class restartMenu : MonoBehaviour
 			Application.Quit();
 
 		// Keeps input on the quit window until it is closed.
-		GUI.FocusWindow(0);
+		GUI.FocusWindow(wId);
 	}
 
 	public virtual void ShowLegal ()
