@@ -17,8 +17,8 @@ public class powerUp : MonoBehaviour
             new Vector3(0.956f, 0.380f, 1f), //Pink
             new Vector3(0.380f, 1f, 0.505f), //Green
         };
-        Color powerUpColor1 = new Color(powerUpColor[randomColor].x, powerUpColor[randomColor].y, powerUpColor[randomColor].z);
-        renderer.material.SetColor("_TintColor", powerUpColor1);
+        Color tintColor = new Color(powerUpColor[randomColor].x, powerUpColor[randomColor].y, powerUpColor[randomColor].z);
+        renderer.material.SetColor("_TintColor", tintColor);
     }
 
     // Update is called once per frame

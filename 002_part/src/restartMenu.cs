@@ -255,10 +255,10 @@ public class restartMenu : MonoBehaviour
 		EndPage();
 	}
 
-	public virtual void BeginPage (int mywidth, int myheight)
+	public virtual void BeginPage (int left, int top)
 	{
 		// Centres the area horizontally: with width 800 and an inset of 72, the area is 656 wide.
-		GUILayout.BeginArea(new Rect(mywidth, myheight, originalWidth - (mywidth * 2), originalHeight - myheight));
+		GUILayout.BeginArea(new Rect(left, top, originalWidth - (left * 2), originalHeight - top));
 	}
 
 	public virtual bool IsBeginning ()
