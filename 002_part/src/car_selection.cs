@@ -105,7 +105,7 @@ public class car_selection : MonoBehaviour {
 		
 		if (GUI.Button(new Rect(670, 600, 100, 100), GUIContent.none, GUI.skin.customStyles[1]) && carSelectionTrigger < 3 && Time.timeScale == 1) {
 			slide = true;
-			target = new Vector3(carSelectionTrigger * -6, 0, 0) + new Vector3(-6, 0, 0);;
+			target = new Vector3(carSelectionTrigger * -6, 0, 0) + new Vector3(-6, 0, 0);
 			carSelectionTrigger++;
 		}
 		
