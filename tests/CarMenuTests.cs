@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 3: the car menu, reached from the race's menu as a player reaches it.
+// The car menu, reached from the race's menu as a player reaches it.
 public class CarMenuTests : Game {
 	public CarMenuTests() {
 		Play("click Select Car", "frames 3");

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-// Jobs 4 to 16: the race in level32.
+// The race in level32.
 public class RaceTests : Game {
 	// The clips that the scene command lists as playing.
 	static List<string> Playing() {
